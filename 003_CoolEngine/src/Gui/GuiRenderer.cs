@@ -1,0 +1,119 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+
+
+namespace CoolEngine.Gui
+{
+    /// <summary>
+    /// Draws the top-level controls in one sprite batch, clipping each to its own DrawLocation, and
+    /// updates the enabled ones.
+    /// </summary>
+    public class GuiRenderer : DrawableGameComponent
+    {
+        public bool DesignMode { get; private set; }
+        
+        ReadOnlyCollection<GuiControl> readonlyControls;
+        /// <summary>
+        /// Keyed by DrawOrder, so two top-level controls with the same order make AddControl throw.
+        /// </summary>
+        internal SortedList<int, GuiControl> controls = new SortedList<int, GuiControl>();
+
+        public ReadOnlyCollection<GuiControl> Controls
+        {
+            get { return readonlyControls; }
+        }
+
+        public SpriteBatch Batch { get; private set; }
+
+        /// <summary>
+        /// With no game there is no graphics device, so this runs in design mode and no sprite
+        /// batch is made.
+        /// </summary>
+        public GuiRenderer() : this( null, true ) { }
+
+        public GuiRenderer( Game game ) : base( game )
+        {
+            if( game == null )
+                DesignMode = true;
+        }
+
+        public GuiRenderer( Game game, bool designMode ) : base( game )
+        {
+            DesignMode = designMode;
+        }
+
+
+
+        /// <summary>
+        /// Throws if a control with the same DrawOrder is already added.
+        /// </summary>
+        public void AddControl( GuiControl control )
+        {
+            controls.Add( control.DrawOrder, control );
+        }
+
+        
+        public override void Initialize()
+        {
+            // The read-only wrapper is a live view over controls.Values, so controls added later
+            // still show up in Controls.
+            readonlyControls = new ReadOnlyCollection<GuiControl>( controls.Values );
+
+            // In design mode Batch stays null, so Draw must not be called then.
+            if( !DesignMode )
+            {
+                Batch = new SpriteBatch( Game.GraphicsDevice );
+            }
+
+            foreach( GuiControl control in Controls )
+                control.Initialize();
+
+            base.Initialize();
+        }
+
+
+        public override void Update( GameTime gameTime )
+        {
+            foreach( GuiControl control in Controls )
+                if( control.Enabled )
+                    control.Update( gameTime );
+
+            base.Update( gameTime );
+        }
+
+
+        public override void Draw( GameTime gameTime )
+        {
+            // Saved so the caller's scissor state can be put back after the controls have changed
+            // it.
+            var scissorRectangleState = GraphicsDevice.RenderState.ScissorTestEnable;
+
+            var no = GraphicsDevice.ScissorRectangle;
+
+            // Scissor testing must be on while drawing so each control's BeginDraw clips it to its
+            // own rectangle.
+            GraphicsDevice.RenderState.ScissorTestEnable = true;
+            Batch.Begin();
+            foreach( GuiControl control in Controls )
+                if( control.Visible )
+                    control.Render( gameTime );
+
+            Batch.End();
+
+            // If scissoring was off, only the flag is restored; if it was on, only the rectangle
+            // is restored.
+            if( !scissorRectangleState )
+            {
+                GraphicsDevice.RenderState.ScissorTestEnable = scissorRectangleState;
+            }
+            else
+            {
+                GraphicsDevice.ScissorRectangle = no;
+            }
+            base.Draw( gameTime );
+        }
+    }
+}
