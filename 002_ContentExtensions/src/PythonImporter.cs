@@ -7,6 +7,7 @@ namespace ContentExtensions
     /// This class imports a Python source file as text into the format used by the
     /// XNA Framework Content Pipeline.
     /// </summary>
+    [ContentImporter(".py", DisplayName = "Python Importer", DefaultProcessor = "PythonSourceProcessor")]
     public class PythonImporter : ContentImporter<string>
     {
         public override string Import(string filename, ContentImporterContext context)

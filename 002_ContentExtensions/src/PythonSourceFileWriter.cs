@@ -14,6 +14,7 @@ namespace ContentExtensions
     ///
     /// This should be part of a Content Pipeline Extension Library project.
     /// </summary>
+    [ContentTypeWriter]
     public class PythonSourceFileWriter : ContentTypeWriter<PythonSourceFile>
     {
         protected override void Write(ContentWriter output, PythonSourceFile value)

@@ -17,6 +17,7 @@ namespace ContentExtensions
     ///
     /// This should be part of a Content Pipeline Extension Library project.
     /// </summary>
+    [ContentProcessor(DisplayName = "Python Source Processor")]
     public class PythonSourceProcessor : ContentProcessor<TImport, TOutput>
     {
         private string mModuleName;

@@ -93,6 +93,7 @@ namespace CoolEngine
         {
             Camera = new Camera(this);
             GameManager.Camera = Camera;
+            Components.Add(Camera);
         }
         
         private static void ScanForBoundItems()

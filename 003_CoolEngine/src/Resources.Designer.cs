@@ -48,16 +48,11 @@ namespace CoolEngine {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to module = python.import_module(moduleName)
-        ///
-        ///l = 0
-        ///while True:
-        ///    i = moduleSource.find(&apos;\n&apos;, l)
-        ///    if i == -1:
-        ///        break
-        ///    def func(index): exec(moduleSource[l:index], module.__dict__, module.__dict__)
-        ///    func(i)
-        ///    l = i + 1.
+        ///   Looks up a localized string similar to import sys
+        ///module = sys.modules.get(moduleName) or type(sys)(moduleName)
+        ///sys.modules[moduleName] = module
+        ///module.__dict__.update((k, v) for k, v in globals().items() if not k.startswith(&apos;__&apos;))
+        ///exec(moduleSource, module.__dict__).
         /// </summary>
         internal static string ImportNewModule {
             get {

@@ -46,6 +46,11 @@ namespace CoolEngine.Engine
 
         private bool cursorShowing;
 
+        /// <summary>
+        /// A white pixel, stretched over DrawLocation in the background colour.
+        /// </summary>
+        private Texture2D blank;
+
         private int linesToShow;
         /// <summary>
         /// The number of lines of text to show at any one time.
@@ -195,6 +200,11 @@ namespace CoolEngine.Engine
             Enabled = false;
             Visible = false;
             Font = Game.Content.Load<SpriteFont>(@"Fonts\Calibri");
+            // The title label is a visible root control, so it needs its font before the first draw.
+            TitleLabel.Font = Font;
+            Title = "Console";
+            blank = new Texture2D(Game.GraphicsDevice, 1, 1);
+            blank.SetData(new[] { Color.White });
             DrawLocation = new Rectangle(0, 0, Game.Graphics.PreferredBackBufferWidth, Game.Graphics.PreferredBackBufferHeight / 2);
             // Lines fit into half the back buffer height; e.g. a 300-pixel-high area with 20-pixel
             // text gives 15 lines.
@@ -210,9 +220,9 @@ namespace CoolEngine.Engine
             // Draws only the newest lines, so scrolling is done through LinesFromEnd rather than
             // by the list order.
             int linesToDraw = Math.Min(LinesToShow, transcript.Count);
-            // Clears the whole device, not only DrawLocation, so anything drawn earlier in the
-            // frame is erased behind the console.
-            Game.GraphicsDevice.Clear(BackgroundColour);
+            // Fills DrawLocation only, so the console covers its own area; MonoGame's Clear ignores
+            // the scissor rectangle and would clear the whole device.
+            Batch.Draw(blank, DrawLocation, BackgroundColour);
             for (int i = 0; i < linesToDraw; i++)
             {
                 // Example: 100 lines, 15 shown and LinesFromEnd 0 draws indices 85 to 99;

@@ -251,11 +251,11 @@ namespace CoolEngine.Gui
             }
         }
 
-        public event EventHandler EnabledChanged;
+        public event EventHandler<EventArgs> EnabledChanged;
 
         protected virtual void OnEnabledChanged( object sender, EventArgs e )
         {
-            EventHandler handler = EnabledChanged;
+            EventHandler<EventArgs> handler = EnabledChanged;
             if( handler != null )
             {
                 handler( sender, e );
@@ -279,7 +279,7 @@ namespace CoolEngine.Gui
             }
         }
 
-        public event EventHandler UpdateOrderChanged;
+        public event EventHandler<EventArgs> UpdateOrderChanged;
 
         bool visible = true;
 
@@ -294,7 +294,7 @@ namespace CoolEngine.Gui
             }
         }
 
-        public event EventHandler VisibleChanged;
+        public event EventHandler<EventArgs> VisibleChanged;
 
         protected virtual void OnVisibleChanged( object guiComponent, EventArgs eventArgs )
         {
@@ -332,6 +332,6 @@ namespace CoolEngine.Gui
             }
         }
 
-        public event EventHandler DrawOrderChanged;
+        public event EventHandler<EventArgs> DrawOrderChanged;
     }
 }

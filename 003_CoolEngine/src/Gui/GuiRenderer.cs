@@ -28,6 +28,8 @@ namespace CoolEngine.Gui
 
         public SpriteBatch Batch { get; private set; }
 
+        static readonly RasterizerState scissorTest = new RasterizerState { ScissorTestEnable = true };
+
         /// <summary>
         /// With no game there is no graphics device, so this runs in design mode and no sprite
         /// batch is made.
@@ -89,30 +91,22 @@ namespace CoolEngine.Gui
         {
             // Saved so the caller's scissor state can be put back after the controls have changed
             // it.
-            var scissorRectangleState = GraphicsDevice.RenderState.ScissorTestEnable;
+            var scissorRectangleState = GraphicsDevice.RasterizerState;
 
             var no = GraphicsDevice.ScissorRectangle;
 
             // Scissor testing must be on while drawing so each control's BeginDraw clips it to its
-            // own rectangle.
-            GraphicsDevice.RenderState.ScissorTestEnable = true;
-            Batch.Begin();
+            // own rectangle; Immediate draws each control under its own scissor rectangle.
+            Batch.Begin( SpriteSortMode.Immediate, null, null, null, scissorTest );
             foreach( GuiControl control in Controls )
                 if( control.Visible )
                     control.Render( gameTime );
 
             Batch.End();
 
-            // If scissoring was off, only the flag is restored; if it was on, only the rectangle
-            // is restored.
-            if( !scissorRectangleState )
-            {
-                GraphicsDevice.RenderState.ScissorTestEnable = scissorRectangleState;
-            }
-            else
-            {
-                GraphicsDevice.ScissorRectangle = no;
-            }
+            // Both the rasterizer state and the rectangle are restored.
+            GraphicsDevice.RasterizerState = scissorRectangleState;
+            GraphicsDevice.ScissorRectangle = no;
             base.Draw( gameTime );
         }
     }

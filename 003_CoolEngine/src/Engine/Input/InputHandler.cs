@@ -20,8 +20,6 @@ namespace CoolEngine.Engine.Input
         public static void HandleInput(PlayerIndex player)
         {
             var state = Keyboard.GetState(player);
-            // Only keys held right now are visited, so a key that has just been released never
-            // reaches the Up check below.
             foreach (Keys key in state.GetPressedKeys())
             {
                 // Pressed bindings fire on every frame that the key is held.
@@ -30,13 +28,17 @@ namespace CoolEngine.Engine.Input
                     CommandParser.RunCommand(boundPressedKeys[key]);
                 }
 
-                // Down fires once, on the first frame the key is down. When a key also has a Down
-                // binding, its Up binding is skipped.
+                // Down fires once, on the first frame the key is down.
                 if (boundOnDownKeys.ContainsKey(key) && oldKeyboardState.IsKeyUp(key))
                 {
                     CommandParser.RunCommand(boundOnDownKeys[key]);
                 }
-                else if (boundOnUpKeys.ContainsKey(key) && oldKeyboardState.IsKeyDown(key))
+            }
+
+            // Up fires once, on the first frame the key is released.
+            foreach (Keys key in oldKeyboardState.GetPressedKeys())
+            {
+                if (boundOnUpKeys.ContainsKey(key) && state.IsKeyUp(key))
                 {
                     CommandParser.RunCommand(boundOnUpKeys[key]);
                 }

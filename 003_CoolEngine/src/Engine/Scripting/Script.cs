@@ -44,7 +44,7 @@ namespace CoolEngine.Engine.Scripting
 
         public static Script FromString(string program)
         {
-            return new Script(engine.CreateScriptSourceFromString(program, "py", Microsoft.Scripting.SourceCodeKind.InteractiveCode));
+            return new Script(engine.CreateScriptSourceFromString(program, "py", Microsoft.Scripting.SourceCodeKind.AutoDetect));
         }
 
         public void Run(params ScriptParameter[] args)
@@ -56,7 +56,7 @@ namespace CoolEngine.Engine.Scripting
 
             // Runs the code as a task and does not wait for it. Errors do not reach the caller,
             // and the scope may change while it is running.
-            Task task = Task.Create((o) => compiled.Execute(Scope));
+            Task task = Task.Factory.StartNew(() => compiled.Execute(Scope));
         }
 
         /// <summary>
@@ -70,7 +70,8 @@ namespace CoolEngine.Engine.Scripting
                 Scope.SetVariable(arg.Name, arg.Value);
             }
 
-            return (T)compiled.Execute(Scope);
+            // Execute returns dynamic, so the cast goes through object to stay a plain cast.
+            return (T)(object)compiled.Execute(Scope);
         }
     }
 }

@@ -38,11 +38,9 @@ namespace CoolEngine.Engine.Scripting
         [SuppressMessage("Microsoft.Performance", "CA1810:InitializeReferenceTypeStaticFieldsInline")]
         static ScriptManager()
         {
-            // Touches the Python gc module before the engine and scope are created.
-            var gc = PythonGC.gc;
-            Engine = IronPython.Hosting.PythonEngine.CurrentEngine;
+            Engine = Python.CreateEngine();
             // All glue functions and published modules are executed into this one scope.
-            scope = Engine.CreateScope(new IronPython.Runtime.PythonDictionary());
+            scope = Engine.CreateScope();
         }
 
         /// <summary>
@@ -77,11 +75,10 @@ namespace CoolEngine.Engine.Scripting
         /// </summary>
         private static void PublishModule(string name, string text)
         {
-            // The import script splits on single newlines, so Windows line endings are normalised
-            // first.
+            // Windows line endings are normalised first.
             scope.SetVariable("moduleSource", text.Replace(Environment.NewLine, "\n"));
             scope.SetVariable("moduleName", name);
-            Engine.CreateScriptSourceFromString(Resources.ImportNewModule, Microsoft.Scripting.SourceCodeKind.InteractiveCode).Execute(scope);
+            Engine.CreateScriptSourceFromString(Resources.ImportNewModule, Microsoft.Scripting.SourceCodeKind.Statements).Execute(scope);
             scope.RemoveVariable("moduleSource");
             scope.RemoveVariable("moduleName");
         }
@@ -165,7 +162,7 @@ namespace CoolEngine.Engine.Scripting
             //get the glue (as compiled code) to the scope
             scopeString = builder.ToString();
             // The compiled code is kept in a static field so it stays referenced after execution.
-            scopeCode = Engine.CreateScriptSourceFromString(scopeString, Microsoft.Scripting.SourceCodeKind.InteractiveCode).Compile();
+            scopeCode = Engine.CreateScriptSourceFromString(scopeString, Microsoft.Scripting.SourceCodeKind.Statements).Compile();
             scopeCode.Execute(scope);
         }
 
