@@ -77,7 +77,6 @@ namespace CoolEngine.Tests
             var renderer = (WorldRenderer)Variables.GetControl("renderer");
             renderer.Scene.Models.Add(new Model(fixture.Game.GraphicsDevice));
 
-            fixture.Frame();
             Assert.Equal(Color.Fuchsia, fixture.DrawAndReadPixel(100, 300));
             Assert.Same(fixture.Game.Camera, renderer.Camera);
         }

@@ -8,7 +8,6 @@ using Microsoft.Scripting.Hosting;
 using IronPython.Hosting;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework;
-using IronPython.Modules;
 
 namespace CoolEngine.Engine.Scripting
 {
