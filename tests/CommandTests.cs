@@ -107,6 +107,8 @@ namespace CoolEngine.Tests
             Assert.Equal("default", Variables.GetVariable("test.bound"));
             CommandParser.RunCommand("test.bound set");
             Assert.Equal("set", BoundForTests.Bound);
+            Variables.SetVariable("test.bound", "direct");
+            Assert.Equal("direct", BoundForTests.Bound);
         }
     }
 }

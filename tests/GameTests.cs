@@ -36,6 +36,7 @@ namespace CoolEngine.Tests
         {
             var console = (ConsoleWindow)Variables.GetControl("console");
             int lines = ConsoleWindow.Transcript.Count;
+            Assert.Equal(new GuiControl[] { console.TitleLabel, console.Body }, console.Controls);
 
             PressAndRelease(Keys.OemTilde);
             Assert.True(console.Visible && console.Enabled && console.HasFocus);
@@ -122,6 +123,9 @@ namespace CoolEngine.Tests
             Assert.Same(first, GuiControl.ActiveControl);
             GuiControl.ActiveControl = parent;
             Assert.True(parent.HasFocus);
+
+            var window = new Window(fixture.Game, null);
+            Assert.Equal(new GuiControl[] { window.TitleLabel, window.Body }, window.Controls);
         }
 
         [Fact]

@@ -200,7 +200,7 @@ namespace CoolEngine.Engine
             Enabled = false;
             Visible = false;
             Font = Game.Content.Load<SpriteFont>(@"Fonts\Calibri");
-            // The title label is a visible root control, so it needs its font before the first draw.
+            // The title label is drawn with the window, so it needs its font before the first draw.
             TitleLabel.Font = Font;
             Title = "Console";
             blank = new Texture2D(Game.GraphicsDevice, 1, 1);
@@ -242,9 +242,8 @@ namespace CoolEngine.Engine
         /// </param>
         public override void Update(GameTime gameTime)
         {
-            // The int cast happens before the doubling, so the value is always even and
-            // cursorShowing is always true; the cursor does not blink.
-            cursorShowing = ((int) gameTime.TotalGameTime.TotalSeconds * 2) % 2 == 0;
+            // Counts half seconds, so cursorShowing flips twice a second.
+            cursorShowing = ((int) (gameTime.TotalGameTime.TotalSeconds * 2)) % 2 == 0;
             base.Update(gameTime);
         }
 

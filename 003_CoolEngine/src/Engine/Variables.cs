@@ -33,6 +33,7 @@ namespace CoolEngine.Engine
     {
         private static Dictionary<string, VariableDataContainer> variables = new Dictionary<string,VariableDataContainer>();
         private static Dictionary<string, GuiControl> controls = new Dictionary<string, GuiControl>();
+        private static Dictionary<string, Action<string>> setters = new Dictionary<string, Action<string>>();
 
         public static void ScanForBoundVariables()
         {
@@ -131,7 +132,7 @@ namespace CoolEngine.Engine
                             return null;
                         }
 
-                        throw new ArgumentException(value);
+                        throw new ArgumentException(error);
                     }
 
                     if (args.Length == 0)
@@ -148,6 +149,7 @@ namespace CoolEngine.Engine
             // The container is added before the command, so a duplicate name throws before any
             // command is registered.
             variables.Add(name, container);
+            setters.Add(name, data => setter(data, container));
 
             Command setCommand = new Command(name, String.Format(System.Globalization.CultureInfo.InstalledUICulture, "Gets or sets the {0} variable.", name), null, execute);
             CommandParser.RegisterCommand(name, setCommand);
@@ -175,8 +177,8 @@ namespace CoolEngine.Engine
         }
 
         /// <summary>
-        /// Reads the container directly. Property-bound variables keep their default here, and an
-        /// unknown name throws KeyNotFoundException.
+        /// Reads the container directly. Property-bound variables do not see a change made to the
+        /// property itself here, and an unknown name throws KeyNotFoundException.
         /// </summary>
         public static string GetVariable(string name)
         {
@@ -186,6 +188,8 @@ namespace CoolEngine.Engine
         public static void SetVariable(string name, string data)
         {
             Variables.variables[name].Data = data;
+            // The variable's own setter, so a property-bound variable changes its property too.
+            Variables.setters[name](data);
         }
     }
 }

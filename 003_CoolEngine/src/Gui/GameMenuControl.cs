@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using CoolEngine.Engine;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -34,8 +35,8 @@ namespace CoolEngine.Gui
         public GameMenuControl()
         {
             // The designer may create several instances, so the check is skipped in design mode
-            // for this constructor only.
-            if (hasInstance && !DesignMode)
+            // for this constructor only. Site is not set yet here, so DesignMode would be false.
+            if (hasInstance && LicenseManager.UsageMode != LicenseUsageMode.Designtime)
             {
                 throw new InvalidOperationException("Only one instance is allowed.");
             }

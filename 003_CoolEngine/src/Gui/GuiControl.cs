@@ -43,6 +43,9 @@ namespace CoolEngine.Gui
             // Setting false clears only this control's flag; activeControl still points here.
             set
             {
+                if( value && activeControl != null )
+                    activeControl.focus = false;
+
                 focus = value;
 
                 if( focus )
@@ -105,9 +108,11 @@ namespace CoolEngine.Gui
             get { return activeControl; }
             set
             {
+                if( activeControl != null )
+                    activeControl.focus = false;
+
                 activeControl = value;
 
-                // The previous active control's focus flag is left as it was.
                 activeControl.focus = true;
             }
         }
@@ -319,13 +324,16 @@ namespace CoolEngine.Gui
             get { return drawOrder; }
             set
             {
-                // Throws if containingList is null, which happens when the control has no parent
-                // and no renderer.
-                containingList.Remove( drawOrder );
+                // A new value throws if containingList is null, which happens when the control has
+                // no parent and no renderer. Added under the new key first, so a clash leaves it
+                // listed.
+                if( value != drawOrder )
+                {
+                    containingList.Add( value, this );
+                    containingList.Remove( drawOrder );
+                }
 
                 drawOrder = value;
-
-                containingList.Add( value, this );
 
                 if(DrawOrderChanged != null)
                     DrawOrderChanged( this, EventArgs.Empty );

@@ -27,6 +27,21 @@ namespace CoolEngine.Gui
         public Label(CoolGame game, GuiRenderer renderer)
             : base(game, renderer) { }
 
+        /// <summary>
+        /// Initialises a new instance of a label.
+        /// </summary>
+        /// <param name="game">
+        /// The game that this GuiControl should be added to.
+        /// </param>
+        /// <param name="renderer">
+        /// The GuiRenderer that will draw this GuiControl.
+        /// </param>
+        /// <param name="parent">
+        /// The GuiControl this GuiControl will be a child of.
+        /// </param>
+        public Label(CoolGame game, GuiRenderer renderer, GuiControl parent)
+            : base(game, renderer, parent) { }
+
         private string text;
         /// <summary>
         /// The text to display on the label.

@@ -28,8 +28,8 @@ namespace CoolEngine.Gui
 
         public Window()
         {
-            TitleLabel = new Label();
-            Body = new Panel();
+            TitleLabel = new Label( Game, Renderer, this );
+            Body = new Panel( Game, Renderer, this );
 
             BackgroundColour = Color.LightGray;
         }
@@ -37,10 +37,8 @@ namespace CoolEngine.Gui
         public Window( CoolGame game, GuiRenderer renderer ) : 
                 base( game, renderer )
         {
-            // The label and panel get no parent, so they are separate root controls in the
-            // renderer, not children of this window.
-            TitleLabel = new Label( game, renderer );
-            Body = new Panel( game, renderer );
+            TitleLabel = new Label( game, renderer, this );
+            Body = new Panel( game, renderer, this );
 
             BackgroundColour = Color.LightGray;
         }
@@ -48,8 +46,8 @@ namespace CoolEngine.Gui
         public Window( CoolGame game, GuiRenderer renderer, GuiControl parent ) :
                 base( game, renderer, parent )
         {
-            TitleLabel = new Label( game, renderer );
-            Body = new Panel( game, renderer );
+            TitleLabel = new Label( game, renderer, this );
+            Body = new Panel( game, renderer, this );
 
             BackgroundColour = Color.LightGray;
         }
