@@ -43,13 +43,11 @@ namespace CoolEngine.Gui
             // Setting false clears only this control's flag; activeControl still points here.
             set
             {
-                if( value && activeControl != null )
-                    activeControl.focus = false;
-
                 focus = value;
 
+                // Through ActiveControl, which clears the previous control's flag.
                 if( focus )
-                    activeControl = this;
+                    ActiveControl = this;
             }
         }
 
