@@ -14,7 +14,7 @@ namespace CoolEngine.Tests
     [Collection("Game")]
     public class ContentTests
     {
-        private static readonly string scripts = Path.Combine(FindRoot(), "003_CoolEngine", "Content", "Scripts");
+        private static readonly string scripts = Path.Combine(FindRoot(), "CoolEngine", "Content", "Scripts");
 
         [Fact]
         public void BuiltCameraModuleReadsBackThroughAContentManager()
@@ -42,7 +42,7 @@ namespace CoolEngine.Tests
         private static string FindRoot()
         {
             var dir = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(dir.FullName, "003_CoolEngine")))
+            while (!File.Exists(Path.Combine(dir.FullName, "CoolEngine.slnx")))
                 dir = dir.Parent;
             return dir.FullName;
         }
