@@ -14,14 +14,14 @@ namespace CoolEngine.Engine
         /// Static, so only one camera is active at a time; each constructed Camera replaces it, and
         /// the static LookAt methods act on whichever camera is held here.
         /// </summary>
-        private static Camera active_Camera;
+        private static Camera activeCamera;
         /// <summary>
         /// Gets and sets the ActiveCamera.
         /// </summary>
         public static Camera ActiveCamera
         {
-            get { return active_Camera; }
-            set { active_Camera = value; }
+            get { return activeCamera; }
+            set { activeCamera = value; }
         }
         #endregion
         #region Constructors
@@ -107,15 +107,15 @@ namespace CoolEngine.Engine
 
         #endregion
         #region Properties
-        private float aspect_Ratio;
+        private float aspectRatio;
         /// <summary>
         /// Gets and sets the aspect ratio of the camera's projection matrix, taken from the viewport
         /// when initialised.
         /// </summary>
         public float AspectRatio
         {
-            get { return aspect_Ratio; }
-            set { aspect_Ratio = value; }
+            get { return aspectRatio; }
+            set { aspectRatio = value; }
         }
 
         private Vector3 position;
@@ -128,14 +128,14 @@ namespace CoolEngine.Engine
             set { position = value; }
         }
 
-        private float field_Of_View;
+        private float fieldOfView;
         /// <summary>
         /// Gets and sets the Field of view of the perspective projection matrix, defaults to PI / 2.
         /// </summary>
         public float FieldOfView
         {
-            get { return field_Of_View; }
-            set { field_Of_View = value; }
+            get { return fieldOfView; }
+            set { fieldOfView = value; }
         }
 
         private Vector3 forward;

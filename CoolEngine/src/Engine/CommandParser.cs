@@ -88,12 +88,12 @@ namespace CoolEngine.Engine
 
                             // Throws unless the method is static and takes string[] and returns
                             // string.
-                            var method_delegate = 
+                            var methodDelegate = 
                                 (Func<string[], string>)Delegate.CreateDelegate( 
                                             typeof( Func<string[], string> ), method );
 
                             var boundCommand = new Command( command.Name, 
-                                    command.Description, command.Help, method_delegate );
+                                    command.Description, command.Help, methodDelegate );
 
                             CommandParser.RegisterCommand( command.Command, boundCommand );
 

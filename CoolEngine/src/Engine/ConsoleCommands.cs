@@ -19,7 +19,7 @@ namespace CoolEngine.Engine
         [SuppressMessage( "Microsoft.Usage", "CA1801:ReviewUnusedParameters", MessageId = "ignored", Justification = "Needed to fit the delegate." )]
         [DefaultBoundKey( Keys.Escape, ButtonPressStage.Down, null )]
         [Command( Command = "game.quit", Description = "Quits the game", Name = "Quit", Help = "" )]
-        public static string Quit( params string[] ignore )
+        public static string Quit( params string[] ignored )
         {
             // Ends the process at once, so the return below is never reached.
             Environment.Exit( 0 );

@@ -146,13 +146,13 @@ namespace CoolEngine.Engine
             // RemoveEmptyEntries drops blank lines, so "a\n\nb" becomes two entries and an empty
             // string adds nothing. Write without a trailing newline still adds a whole separate
             // entry rather than continuing the previous line.
-            string[] nl = input.Split(newLine, StringSplitOptions.RemoveEmptyEntries);
-            foreach (string s in nl)
+            string[] lines = input.Split(newLine, StringSplitOptions.RemoveEmptyEntries);
+            foreach (string line in lines)
             {
                 FormattedText ft = new FormattedText();
                 ft.Colour = colour;
                 // Leftover newline fragments are removed so each entry is one visual line.
-                ft.Text = s.Replace(Environment.NewLine, "");
+                ft.Text = line.Replace(Environment.NewLine, "");
                 transcript.Add(ft);
             }
         }

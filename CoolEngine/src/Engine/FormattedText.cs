@@ -12,14 +12,14 @@ namespace CoolEngine.Engine
         /// A struct, so copies taken from a list are independent; changing one returned copy does
         /// not change the stored entry.
         /// </summary>
-        private string s;
+        private string text;
         /// <summary>
         /// The text we want to store.
         /// </summary>
         public string Text
         {
-            get { return s; }
-            set { s = value; }
+            get { return text; }
+            set { text = value; }
         }
 
         /// <summary>

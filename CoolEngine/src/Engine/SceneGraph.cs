@@ -28,7 +28,7 @@ namespace CoolEngine.Engine
 
         #endregion
         #region Properties
-        private List<Model> model;
+        private List<Model> models;
         /// <summary>
         /// A list of all the models that exist in the game world.
         /// </summary>
@@ -36,11 +36,11 @@ namespace CoolEngine.Engine
         {
             get
             {
-                return model;
+                return models;
             }
             private set
             {
-                model = value;
+                models = value;
             }
         }
 

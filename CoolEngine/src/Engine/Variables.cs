@@ -56,11 +56,11 @@ namespace CoolEngine.Engine
                             // CreateDelegate throws. Here the setter writes straight to the
                             // property and does not update the container.
                             var setDelegate = (Action<string>)Delegate.CreateDelegate(typeof(Action<string>), property.GetSetMethod(true), true);
-                            Action<string, VariableDataContainer> setter = (s, vcd) => setDelegate(s);
+                            Action<string, VariableDataContainer> setter = (data, container) => setDelegate(data);
                             // A null target binds to the static getter. Reads therefore return the
                             // property's live value and not the stored default.
                             var getDelegate = (Func<string>)Delegate.CreateDelegate(typeof(Func<string>), null, property.GetGetMethod(true), true);
-                            Func<VariableDataContainer, string> getter = (vdc) => getDelegate();
+                            Func<VariableDataContainer, string> getter = (container) => getDelegate();
 
                             RegisterVariable(vaAttribute.VariableName, vaAttribute.DefaultValue,
                                              null,
@@ -172,8 +172,8 @@ namespace CoolEngine.Engine
         {
             RegisterVariable(name, defaultData, 
                 validityCheck, 
-                (string s, VariableDataContainer vc) => vc.Data = s, 
-                (VariableDataContainer vc) => vc.Data);
+                (string data, VariableDataContainer container) => container.Data = data, 
+                (VariableDataContainer container) => container.Data);
         }
 
         /// <summary>

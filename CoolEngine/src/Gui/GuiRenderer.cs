@@ -91,9 +91,9 @@ namespace CoolEngine.Gui
         {
             // Saved so the caller's scissor state can be put back after the controls have changed
             // it.
-            var scissorRectangleState = GraphicsDevice.RasterizerState;
+            var rasterizerState = GraphicsDevice.RasterizerState;
 
-            var no = GraphicsDevice.ScissorRectangle;
+            var scissorRectangle = GraphicsDevice.ScissorRectangle;
 
             // Scissor testing must be on while drawing so each control's BeginDraw clips it to its
             // own rectangle; Immediate draws each control under its own scissor rectangle.
@@ -105,8 +105,8 @@ namespace CoolEngine.Gui
             Batch.End();
 
             // Both the rasterizer state and the rectangle are restored.
-            GraphicsDevice.RasterizerState = scissorRectangleState;
-            GraphicsDevice.ScissorRectangle = no;
+            GraphicsDevice.RasterizerState = rasterizerState;
+            GraphicsDevice.ScissorRectangle = scissorRectangle;
             base.Draw( gameTime );
         }
     }

@@ -54,14 +54,14 @@ namespace CoolEngine.Gui
         {
             Text = new List<FormattedText>();
         }
-        private List<FormattedText> ftList;
+        private List<FormattedText> text;
         /// <summary>
         /// The text to display.
         /// </summary>
         public List<FormattedText> Text
         {
-            get { return ftList; }
-            private set { ftList = value; }
+            get { return text; }
+            private set { text = value; }
         }
 
         /// <summary>
@@ -81,12 +81,12 @@ namespace CoolEngine.Gui
         {
             // Empty segments are dropped, so blank lines are never stored and an empty input adds
             // nothing.
-            string[] nl = input.Split(newLine, StringSplitOptions.RemoveEmptyEntries);
-            foreach (string s in nl)
+            string[] lines = input.Split(newLine, StringSplitOptions.RemoveEmptyEntries);
+            foreach (string line in lines)
             {
                 FormattedText ft = new FormattedText();
                 ft.Colour = colour;
-                ft.Text = s;
+                ft.Text = line;
                 // Entries only accumulate; nothing in this class removes or limits them.
                 Text.Add(ft);
             }

@@ -64,8 +64,8 @@ namespace CoolEngine.Engine.Scripting
         /// </summary>
         private static void LoadAndPublishModule(string file)
         {
-            PythonSourceFile s = content.Load<PythonSourceFile>("Scripts\\" + file);
-            PublishModule(s.Module, s.Text);
+            PythonSourceFile source = content.Load<PythonSourceFile>("Scripts\\" + file);
+            PublishModule(source.Module, source.Text);
         }
 
         /// <summary>
