@@ -76,11 +76,11 @@ namespace CoolEngine
             SetUpCamera();
             SetUpScripting();
             
-            // Neither object is kept in a local for later use; each is created for its side
-            // effects, such as registering itself with the game.
-            ConsoleWindow c = new ConsoleWindow(this, GuiRenderer);
+            // Neither object is kept; each is created for its side effects, such as registering
+            // itself with the game.
+            new ConsoleWindow(this, GuiRenderer);
             // Uses GameManager.Camera, which SetUpCamera assigned above.
-            WorldRenderer r = new WorldRenderer(GameManager.Camera, this, GuiRenderer);
+            new WorldRenderer(GameManager.Camera, this, GuiRenderer);
         }
         
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1822:MarkMembersAsStatic")]

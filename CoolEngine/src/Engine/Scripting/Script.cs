@@ -56,7 +56,7 @@ namespace CoolEngine.Engine.Scripting
 
             // Runs the code as a task and does not wait for it. Errors do not reach the caller,
             // and the scope may change while it is running.
-            Task task = Task.Factory.StartNew(() => compiled.Execute(Scope));
+            Task.Factory.StartNew(() => compiled.Execute(Scope));
         }
 
         /// <summary>

@@ -85,8 +85,7 @@ namespace CoolEngine.Engine.Scripting
         private static ScriptSource CreateScriptScopeFromContent(string file, string module)
         {
             var text = content.Load<string>(file);
-            var moduleScript = Engine.CreateScriptSourceFromString(text, module, Microsoft.Scripting.SourceCodeKind.InteractiveCode);
-            return moduleScript;
+            return Engine.CreateScriptSourceFromString(text, module, Microsoft.Scripting.SourceCodeKind.InteractiveCode);
         }
 
         /*
