@@ -301,10 +301,10 @@ namespace CoolEngine.Gui
 
         protected virtual void OnVisibleChanged( object guiComponent, EventArgs eventArgs )
         {
-            var e = this.VisibleChanged;
+            var handler = this.VisibleChanged;
 
-            if( e != null )
-                e( guiComponent, eventArgs );
+            if( handler != null )
+                handler( guiComponent, eventArgs );
         }
 
 

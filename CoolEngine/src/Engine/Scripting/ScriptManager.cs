@@ -82,7 +82,7 @@ namespace CoolEngine.Engine.Scripting
             scope.RemoveVariable("moduleName");
         }
 
-        private static ScriptSource CreateScriptScopeFromContent(string file, string module)
+        private static ScriptSource CreateScriptSourceFromContent(string file, string module)
         {
             var text = content.Load<string>(file);
             return Engine.CreateScriptSourceFromString(text, module, Microsoft.Scripting.SourceCodeKind.InteractiveCode);
